@@ -1,0 +1,9 @@
+/// <summary>
+/// Camera modes.
+/// </summary>
+public enum CameraMode
+{
+    None,
+    Gameplay,
+    Cinematic,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Cursor indicator states.
+/// </summary>
+public enum CursorIndicator
+{
+    Idle,
+    Attack,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Characters that can speak in dialogs.
+/// </summary>
+public enum DialogPersons
+{
+    None,
+    Skeleton,
+    Peasant,
+    Obscure,
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Kinds of collectable items.
+/// </summary>
+public enum ItemType
+{
+    None,
+    Key,
+    Book,
+    Boosts,
+    RingForce,
+    HitPoints,
+    Mana,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Supported interface languages.
+/// </summary>
+public enum Language
+{
+    Rus,
+    Eng,
+}

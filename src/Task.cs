@@ -1,0 +1,7 @@
+/// <summary>
+/// Quest task identifiers.
+/// </summary>
+public enum Task
+{
+    None,
+}
