@@ -1,3 +1,5 @@
+global using GameLanguage = Language;
+
 /// <summary>
 /// Supported interface languages.
 /// </summary>
@@ -5,4 +7,5 @@ public enum Language
 {
     Rus,
     Eng,
+    Russian = Rus,
 }
