@@ -331,6 +331,15 @@ namespace UnityEngine
             }
         }
 
+        internal static T Check<T>(T target) where T : Object
+        {
+            if (target.destroyed)
+            {
+                throw new MissingReferenceException($"The object '{target.name}' has been destroyed but a script still reaches into it");
+            }
+            return target;
+        }
+
         internal static void Keep(Object target)
         {
             Transform root = (target as GameObject)?.transform ?? ((Component)target).transform;

@@ -128,6 +128,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
+            Host.Check(this);
             foreach (Component component in components)
             {
                 if (component is T found)
@@ -147,6 +148,7 @@ namespace UnityEngine
         /// <summary>Depth first, this object included.</summary>
         public T[] GetComponentsInChildren<T>()
         {
+            Host.Check(this);
             var result = new List<T>();
             foreach (GameObject item in Host.Tree(this))
             {
@@ -178,9 +180,9 @@ namespace UnityEngine
         }
 
         public bool CompareTag(string tag) => owner.CompareTag(tag);
-        public T GetComponent<T>() => owner.GetComponent<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
+        public T GetComponent<T>() => Host.Check(this).owner.GetComponent<T>();
+        public T GetComponentInChildren<T>() => Host.Check(this).owner.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => Host.Check(this).owner.GetComponentsInChildren<T>();
 
         /// <summary>The engine's hook when the object becomes active in the running scene.</summary>
         internal virtual void OnActivated() { }
@@ -298,6 +300,12 @@ namespace UnityEngine
 
         internal bool Contains(Vector2 point) =>
             Mathf.Abs(point.x - position.x) * 2 <= sizeDelta.x && Mathf.Abs(point.y - position.y) * 2 <= sizeDelta.y;
+    }
+
+    /// <summary>Thrown when a script reaches into an object that has been destroyed, as in Unity.</summary>
+    public sealed class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class YieldInstruction { }
