@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -9,8 +10,11 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
+    private static GameObject blood;
+
     public static void Register()
     {
+        blood = Blood();
         Host.RegisterResource("UIPopupTransition", Transition());
         Host.RegisterScene(GameManager.SCENE_MENU, MenuScene);
         Host.RegisterScene(GameManager.SCENE_MAIN, MainScene);
@@ -51,12 +55,196 @@ public static class Scenes
 
     #region Main----------------------------------------------------
 
+    /// <summary>
+    /// The story runs north (+z): the hero's camp, the key keeper, the obelisk, the cemetery behind
+    /// its gate, the ogre, the village.
+    /// </summary>
     private static void MainScene()
+    {
+        Scene scene = Managers();
+
+        GameObject camp1 = Make("Campfire", null, new Vector3(-2, 0, 1)), camp2 = Make("Cart", null, new Vector3(2, 0, -1));
+        Unit hero = Unit(Make("Peasant", null, Vector3.zero), UnitBelong.Hero, TypeStats.PeasantObscure);
+        Add<CinematicBegining>(Make("Opening", null, Vector3.zero),
+            ("pointerCamera", Shot("OpeningShot", new Vector3(5, 3, -4), Vector3.zero)),
+            ("pointerStartFade", scene.fade),
+            ("pointerAudioPart1", Clip("Part1", 60)),
+            ("pointerSwitcherObjects", new List<GameObject> { camp1, camp2 }));
+        GameObject shadow = Make("Shadow", null, new Vector3(2, 0, 2));
+        shadow.SetActive(false);
+
+        Unit keeper = Unit(Make("Keeper", null, new Vector3(0, 0, 12)), UnitBelong.Enemy, TypeStats.Keeper);
+        GameObject obelisk = Make("Obelisk", null, new Vector3(-8, 0, 14));
+        obelisk.layer = LayerMask.NameToLayer("Ignore Raycast");
+        Add<BoxCollider>(obelisk, ("size", new Vector3(6, 4, 6)), ("isTrigger", true));
+        GameObject obeliskEffect = Make("ObeliskEffect", obelisk.transform, obelisk.transform.position);
+        obeliskEffect.SetActive(false);
+        var guards = new List<Unit>
+        {
+            Unit(Make("Guard1", null, new Vector3(-10, 0, 26)), UnitBelong.Enemy, TypeStats.Peasant, false),
+            Unit(Make("Guard2", null, new Vector3(10, 0, 26)), UnitBelong.Enemy, TypeStats.Peasant, false),
+        };
+
+        GameObject cemetery = Make("CemeteryZone", null, new Vector3(0, 0, 30));
+        cemetery.layer = LayerMask.NameToLayer("Ignore Raycast");
+        Add<BoxCollider>(cemetery, ("size", new Vector3(8, 4, 8)), ("isTrigger", true));
+        GameObject keeperCinematic = Make("KeeperCinematic", null, Vector3.zero);
+        Add<CinematicKeeperKeyDead>(keeperCinematic,
+            ("pointerCamera", Shot("KeeperShot", new Vector3(6, 4, 8), new Vector3(0, 1, 11))),
+            ("pointerSwitchCinematicNext", cemetery),
+            ("pointerObscure", shadow),
+            ("pointerObelus", Add<Obelus>(obelisk, ("effectObelusActive", obeliskEffect))),
+            ("pointObscure", Make("KeeperShadowPoint", null, new Vector3(2, 0, 12)).transform),
+            ("pointHero", Make("KeeperHeroPoint", null, new Vector3(0, 0, 10)).transform),
+            ("pointerCemetryUnits", guards));
+        Add<TaskRemoveUnits>(Make("KeeperTask", null, Vector3.zero),
+            ("pointerUnits", new List<Transform> { keeper.transform }), ("pointerCinematic", keeperCinematic));
+
+        GameObject gate = Make("Gate", null, new Vector3(0, 0, 36));
+        GameObject gateOpen = Make("GateOpen", gate.transform, gate.transform.position);
+        gateOpen.SetActive(false);
+        GameObject skeleton = Unit(Make("Skeleton", null, new Vector3(0, 0, 38)), UnitBelong.Hero, TypeStats.SkeletonObscure, false).gameObject;
+        GameObject ogre = Unit(Make("Ogre", null, new Vector3(0, 0, 54)), UnitBelong.Enemy, TypeStats.Ogr, false).gameObject;
+        GameObject cemeteryCinematic = Make("CemeteryCinematic", null, Vector3.zero);
+        Add<CinematicCemetry>(cemeteryCinematic,
+            ("pointerCamera", Shot("CemeteryShot", new Vector3(6, 4, 36), new Vector3(0, 1, 39))),
+            ("pointerHeroSkeleton", skeleton),
+            ("effectTransformation", Effect(Make("Transformation", null, skeleton.transform.position), 2f)),
+            ("pointerAudioPart2", Clip("Part2", 60)),
+            ("pointerGateCemetry", Add<CemetryGate>(gate,
+                ("pointerObtacle", gate.AddComponent<NavMeshObstacle>()),
+                ("pointerGateClose", Make("GateClosed", gate.transform, gate.transform.position)),
+                ("pointerGateOpen", gateOpen))),
+            ("pointerOgr", ogre),
+            ("pointerRocks", Make("Rocks", null, new Vector3(0, 0, 44))),
+            ("pointerObscure", shadow),
+            ("pointObscure", Make("CemeteryShadowPoint", null, new Vector3(2, 0, 40)).transform),
+            ("pointHero", Make("CemeteryHeroPoint", null, new Vector3(0, 0, 38)).transform));
+        Add<TaskEnterTrigger>(cemetery, ("pointerTriggerZone", cemetery.AddComponent<TriggerZone>()), ("pointerCinematic", cemeteryCinematic));
+        cemetery.SetActive(false);
+
+        var fires = new List<GameObject> { Make("Fire1", null, new Vector3(-5, 0, 66)), Make("Fire2", null, new Vector3(5, 0, 66)) };
+        fires.ForEach(fire => fire.SetActive(false));
+        GameObject villageCinematic = Make("VillageCinematic", null, Vector3.zero);
+        Add<CinematicVillage>(villageCinematic,
+            ("pointerCamera", Shot("VillageShot", new Vector3(6, 4, 58), new Vector3(0, 1, 61))),
+            ("pointerStartFade", scene.fade),
+            ("pointerObscure", shadow),
+            ("pointerFire", fires),
+            ("pointObscure", Make("VillageShadowPoint", null, new Vector3(2, 0, 62)).transform),
+            ("pointHero", Make("VillageHeroPoint", null, new Vector3(0, 0, 60)).transform));
+        Add<TaskRemoveUnits>(Make("OgreTask", null, Vector3.zero),
+            ("pointerUnits", new List<Transform> { ogre.transform }), ("pointerCinematic", villageCinematic));
+    }
+
+    /// <summary>
+    /// What the Main scene's managers hand to the rest of the scene.
+    /// </summary>
+    private struct Scene
+    {
+        public Camera camera;
+        public Image fade;
+        public Transform game;
+    }
+
+    /// <summary>
+    /// The camera, the managers, the ground, and the interface they drive.
+    /// </summary>
+    private static Scene Managers()
     {
         GameObject camera = Make("Main Camera", null, new Vector3(3, 14.5f, 0));
         camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        camera.transform.LookAt(Vector3.zero, Vector3.up);
+        var scene = new Scene { camera = camera.AddComponent<Camera>() };
+        camera.AddComponent<CameraManager>();
+        Make("UnitManager", null, Vector3.zero).AddComponent<UnitManager>();
         Make("EventSystem", null, Vector3.zero).AddComponent<EventSystem>();
+        GameObject ground = Make("Ground", null, Vector3.zero);
+        Add<BoxCollider>(ground, ("center", new Vector3(0, -0.5f, 0)), ("size", new Vector3(200, 1, 200)));
+
+        GameObject audio = Make("AudioManager", null, Vector3.zero);
+        Add<AudioManager>(audio,
+            ("pointerTrackManager", Make("Track", audio.transform, Vector3.zero)),
+            ("pointerAtmosphereManager", Make("Atmosphere", audio.transform, Vector3.zero)),
+            ("pointerSoundsManager", Make("Sounds", audio.transform, Vector3.zero)));
+
+        var game = Make("GameCanvas", null, Vector3.zero).AddComponent<CanvasGroup>();
+        scene.game = game.transform;
+        var cinematic = Make("CinematicCanvas", null, Vector3.zero).AddComponent<CanvasGroup>();
+        cinematic.alpha = 0f;
+        scene.fade = Image("Fade", Make("ScreenCanvas", null, Vector3.zero).transform);
+        Add<TaskManager>(Make("TaskManager", null, Vector3.zero),
+            ("pointerTaskLabel", Label("Task", game.transform)), ("pointerTaskShow", Clip("TaskShow", 1)));
+        Add<DialogManager>(Make("DialogManager", null, Vector3.zero),
+            ("pointerTextLabel", Label("Dialog", cinematic.transform)),
+            ("pointerAvatar", Image("Avatar", cinematic.transform)),
+            ("pointerAvatars", new List<Sprite> { Sprite("AvatarNone"), Sprite("AvatarSkeleton"), Sprite("AvatarPeasant"), Sprite("AvatarObscure") }),
+            ("pointerFullscreenFade", scene.fade), ("pointerGameCanvasGroup", game), ("pointerCinematicCanvasGroup", cinematic));
+        Add<UIManager>(Make("UIManager", null, Vector3.zero),
+            ("pointerFullscreenFade", scene.fade), ("pointerGameCanvasGroup", game), ("pointerCinematicCanvasGroup", cinematic));
+
+        GameObject input = Make("InputManager", null, Vector3.zero);
+        Add<UICursor>(input, ("pointerCursorIdle", new Texture2D(32, 32)), ("pointerCursorAttack", new Texture2D(32, 32)));
+        Add<InputManager>(input, ("pointerViewerCamera", scene.camera), ("layerMask", (LayerMask)Physics.DefaultRaycastLayers));
+        return scene;
+    }
+
+    /// <summary>
+    /// A unit with its body box, world health bar, visible zone (on "Ignore Raycast"), sounds and
+    /// blood, regenerating out of combat.
+    /// </summary>
+    private static Unit Unit(GameObject body, UnitBelong belong, TypeStats type, bool active = true)
+    {
+        body.tag = "Unit";
+        Vector3 position = body.transform.position;
+        body.AddComponent<NavMeshAgent>();
+        Add<BoxCollider>(body, ("center", new Vector3(0, 1, 0)), ("size", new Vector3(1, 2, 1)));
+        var bar = Make(body.name + "Bar", body.transform, position + new Vector3(0, 2.5f, 0)).AddComponent<Slider>();
+        GameObject zone = Make(body.name + "Zone", body.transform, position);
+        zone.layer = LayerMask.NameToLayer("Ignore Raycast");
+        Add<BoxCollider>(zone, ("center", new Vector3(0, 1, 0)), ("size", new Vector3(10, 2, 10)), ("isTrigger", true));
+        Unit unit = Add<Unit>(body, ("currentBelong", belong), ("currentType", type), ("currentHitpointsManaRessurection", true),
+            ("pointerHitpointsBar", bar), ("pointerVisibleZone", zone.AddComponent<TriggerEvent>()),
+            ("clipAttack", Clip("Attack", 0.5f)), ("clipDeath", Clip("Death", 1)), ("effectBlood", blood));
+        Add<UIHealthbar>(body, ("pointerUnit", unit), ("pointerBar", bar), ("pointerImageBar", Image(body.name + "BarFill", bar.transform)));
+        body.SetActive(active);
+        return unit;
+    }
+
+    /// <summary>
+    /// A cinematic shot: its pose looks at the target; its camera object is hidden when it starts.
+    /// </summary>
+    private static CameraCinematic Shot(string name, Vector3 position, Vector3 target)
+    {
+        GameObject shot = Make(name, null, position);
+        shot.transform.LookAt(target, Vector3.up);
+        GameObject camera = Make(name + "Camera", shot.transform, position);
+        camera.AddComponent<Camera>();
+        return Add<CameraCinematic>(shot, ("pointerCamera", camera));
+    }
+
+    /// <summary>
+    /// A particle effect that starts inactive, plays for its duration once shown, then hides itself.
+    /// </summary>
+    private static GameObject Effect(GameObject effect, float seconds)
+    {
+        Host.SetDuration(effect.AddComponent<ParticleSystem>(), seconds);
+        effect.AddComponent<CFX_ShurikenThreadFix>();
+        effect.AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
+        effect.SetActive(false);
+        return effect;
+    }
+
+    /// <summary>
+    /// The blood that a dying unit leaves: it removes itself once its particles are done.
+    /// </summary>
+    private static GameObject Blood()
+    {
+        GameObject root = Host.Prefab("Blood");
+        Host.SetDuration(root.AddComponent<ParticleSystem>(), 1f);
+        Add<ParticleEffect>(root, ("removeAfterPlaying", true));
+        root.AddComponent<CFX_Demo_RandomDir>();
+        return root;
     }
 
     #endregion-----------------------------------------------------
@@ -118,6 +306,8 @@ public static class Scenes
         Label(name + " Text", button.transform);
         return Add<UIAnimationButton>(button, ("pointerAnimationPressed", new AnimationClip { name = "Pressed" }));
     }
+
+    private static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
     public static Sprite Sprite(string name)
     {

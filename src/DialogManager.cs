@@ -15,8 +15,8 @@ public class DialogManager : Accessible<DialogManager>
     public UnityAction OnDialogHide = () => { };
 
     /// <summary>
-    /// Characters shown per second when a line is long; 45 characters stay on screen for 45 / 15 =
-    /// 3 seconds.
+    /// Characters shown per second when a line is long; 60 characters stay on screen for 60 / 15 =
+    /// 4 seconds.
     /// </summary>
     private const float TIME_FOR_READING_WORDS = 15.0F;
 
@@ -187,7 +187,8 @@ public class DialogManager : Accessible<DialogManager>
     }
 
     /// <summary>
-    /// Text of 30 characters or fewer gets 3.5 seconds; 60 characters gives 60 / 15 = 4 seconds.
+    /// Text gets at least 3.5 seconds; a line long enough for more gets length / 15, so 60 characters
+    /// give 4 seconds.
     /// </summary>
     private float CalculateDelay(int length)
     {
@@ -195,9 +196,8 @@ public class DialogManager : Accessible<DialogManager>
 
         if (length > 30)
         {
-            // Between 31 and 52 characters this gives less than the 3.5 second floor, for example
-            // 31 / 15 is about 2.07 seconds.
-            delay = length / TIME_FOR_READING_WORDS;
+            // A longer line never gets less than the 3.5 seconds of a short one.
+            delay = Mathf.Max(delay, length / TIME_FOR_READING_WORDS);
         }
 
         return delay;

@@ -25,6 +25,12 @@ public class UIMenu : MonoBehaviour
         Singleton<GameManager>.current.language = Language.Rus;
     }
     //===================================================================
+    private void OnDestroy()
+    {
+        // GameManager outlives the menu scene, so its event lets go of this menu.
+        Singleton<GameManager>.current.OnChangeLanguage -= OnChangeLanguage;
+    }
+    //===================================================================
     private void Start()
     {
         if (pointerButtonPlay != null)

@@ -38,6 +38,33 @@ public abstract class Fixture
     protected static string TextOf(string name) => Host.Find(name).GetComponent<Text>().text;
 
     /// <summary>
+    /// From the menu into the Main scene, in English or in Russian.
+    /// </summary>
+    protected static void Play(bool english)
+    {
+        Program.Start();
+        if (english)
+        {
+            Run("click Language", "wait 1");
+        }
+        Run("click Play", "wait 1");
+    }
+
+    /// <summary>
+    /// Runs frames until the text prints; the seconds that took.
+    /// </summary>
+    protected float WaitFor(string text, float limit = 60f)
+    {
+        int start = Host.frame, from = output.GetStringBuilder().Length;
+        while (output.ToString().IndexOf(text, from) < 0 && Host.frame - start < limit * 60)
+        {
+            Host.Frame();
+        }
+        Assert.Contains(text, output.ToString().Substring(from));
+        return (Host.frame - start) / 60f;
+    }
+
+    /// <summary>
     /// The prints since the last call.
     /// </summary>
     protected string Printed()
