@@ -10,11 +10,14 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    private static GameObject blood;
+    private static GameObject blood, spell, resurrection;
 
     public static void Register()
     {
+        Host.DeclareLayer("Minimap", 8);
         blood = Blood();
+        spell = Spell();
+        resurrection = Resurrection();
         Host.RegisterResource("UIPopupTransition", Transition());
         Host.RegisterScene(GameManager.SCENE_MENU, MenuScene);
         Host.RegisterScene(GameManager.SCENE_MAIN, MainScene);
@@ -62,6 +65,7 @@ public static class Scenes
     private static void MainScene()
     {
         Scene scene = Managers();
+        Play(scene);
 
         GameObject camp1 = Make("Campfire", null, new Vector3(-2, 0, 1)), camp2 = Make("Cart", null, new Vector3(2, 0, -1));
         Unit hero = Unit(Make("Peasant", null, Vector3.zero), UnitBelong.Hero, TypeStats.PeasantObscure);
@@ -81,8 +85,8 @@ public static class Scenes
         obeliskEffect.SetActive(false);
         var guards = new List<Unit>
         {
-            Unit(Make("Guard1", null, new Vector3(-10, 0, 26)), UnitBelong.Enemy, TypeStats.Peasant, false),
-            Unit(Make("Guard2", null, new Vector3(10, 0, 26)), UnitBelong.Enemy, TypeStats.Peasant, false),
+            Unit(Make("Guard1", null, new Vector3(-9, 0, 25)), UnitBelong.Enemy, TypeStats.Warrior, false),
+            Unit(Make("Guard2", null, new Vector3(-11, 0, 27)), UnitBelong.Enemy, TypeStats.Warrior, false),
         };
 
         GameObject cemetery = Make("CemeteryZone", null, new Vector3(0, 0, 30));
@@ -190,6 +194,81 @@ public static class Scenes
     }
 
     /// <summary>
+    /// The game canvas: hero panel, spell, inventory, minimap, pause and defeat popups, and the hero
+    /// preview.
+    /// </summary>
+    private static void Play(Scene scene)
+    {
+        GameObject panel = Make("HeroPanel", scene.game, Vector3.zero);
+        GameObject switcher = Make("SpellSwitcher", scene.game, Vector3.zero);
+        Add<UIViewerHero>(panel,
+            ("pointerHitpoints", Make("HitPointsBar", panel.transform, Vector3.zero).AddComponent<Slider>()),
+            ("pointerMana", Make("ManaBar", panel.transform, Vector3.zero).AddComponent<Slider>()),
+            ("pointerImageHitpointBar", Image("HitPointsFill", panel.transform)),
+            ("pointerSpellSwitcher", switcher),
+            ("pointerLabelHitpoints", Label("HitPoints", panel.transform)),
+            ("pointerLabelMana", Label("Mana", panel.transform)),
+            ("pointerLabelLevel", Label("Level", panel.transform)));
+        Add<UISpell>(switcher, ("pointerButtonSpell", Button("Spell", switcher.transform, 1700, 100)), ("effectSpell", spell));
+
+        GameObject hint = Make("HintPanel", scene.game, Vector3.zero);
+        var slots = new List<RectTransform>();
+        for (int i = 0; i < 6; i++)
+        {
+            slots.Add((RectTransform)Panel("Slot" + (i + 1), scene.game, 700 + i * 90, 60, 80, 80).transform);
+        }
+        Item(Panel("HealthPotion", slots[0], 700, 60, 80, 80), ItemType.HitPoints, "Health potion: restores all hit points");
+        Item(Panel("ManaPotion", slots[1], 790, 60, 80, 80), ItemType.Mana, "Mana potion");
+        GameObject item = Host.Prefab("Item");
+        item.AddComponent<RectTransform>().sizeDelta = new Vector2(80, 80);
+        Add<UIHeroInventory>(Make("Inventory", scene.game, Vector3.zero),
+            ("prefabItem", Item(item, ItemType.None, string.Empty)), ("pointerHint", Label("Hint", hint.transform)), ("pointerItemContainer", slots));
+
+        GameObject minimap = Panel("Minimap", scene.game, 1780, 940, 260, 260);
+        minimap.layer = LayerMask.NameToLayer("Minimap");
+        minimap.AddComponent<Image>();
+        UIMiniMap map = minimap.AddComponent<UIMiniMap>();
+        map.pointerMinimap = (RectTransform)minimap.transform;
+        map.pointerTerrain = Make("Terrain", null, Vector3.zero).AddComponent<Terrain>();
+        map.cam = scene.camera;
+
+        GameObject pause = Panel("PauseMenu", scene.game, 960, 540, 600, 400);
+        Add<UIPopupMenu>(Make("PopupMenu", scene.game, Vector3.zero),
+            ("pointerSwitcher", pause.transform),
+            ("pointerButtonHome", Button<Button>("Home", pause.transform, 960, 600)),
+            ("pointerButtonResume", Button<Button>("Resume", pause.transform, 960, 480)),
+            ("pointerButtonOpen", Button("Pause", scene.game, 60, 1040)),
+            ("pointerButtonClose", Button<Button>("Close", pause.transform, 1220, 700)));
+
+        GameObject defeat = Panel("DefeatMenu", scene.game, 960, 540, 600, 400);
+        Add<UIPopupDefeat>(Make("PopupDefeat", scene.game, Vector3.zero),
+            ("pointerSwitcher", defeat.transform),
+            ("pointerButtonResurection", Button("Resurrection", defeat.transform, 960, 600)),
+            ("pointerButtonQuit", Button("Quit", defeat.transform, 960, 480)),
+            ("prefabHeroPeasant", Unit(Host.Prefab("Peasant"), UnitBelong.Hero, TypeStats.PeasantObscure).gameObject),
+            ("prefabHeroSkeleton", Unit(Host.Prefab("Skeleton"), UnitBelong.Hero, TypeStats.SkeletonObscure).gameObject),
+            ("effectRessurection", resurrection));
+
+        GameObject peasant = Make("PreviewPeasant", null, new Vector3(100, 0, 100)), skeleton = Make("PreviewSkeleton", null, new Vector3(100, 0, 100));
+        skeleton.SetActive(false);
+        Add<UICameraRender>(Make("CameraRender", null, Vector3.zero), ("pointerPeasant", peasant), ("pointerSkeleton", skeleton));
+    }
+
+    /// <summary>
+    /// An inventory item: tagged "Item", on layer "UI", with the hint it shows.
+    /// </summary>
+    private static GameObject Item(GameObject item, ItemType type, string description)
+    {
+        item.tag = "Item";
+        item.layer = LayerMask.NameToLayer("UI");
+        item.AddComponent<Image>();
+        Item component = item.AddComponent<Item>();
+        component.itemType = type;
+        component.itemDiscription = description;
+        return item;
+    }
+
+    /// <summary>
     /// A unit with its body box, world health bar, visible zone (on "Ignore Raycast"), sounds and
     /// blood, regenerating out of combat.
     /// </summary>
@@ -247,6 +326,37 @@ public static class Scenes
         return root;
     }
 
+    /// <summary>
+    /// The skeleton's spell: it hurts the units it touches, sends a spark off and removes itself.
+    /// </summary>
+    private static GameObject Spell()
+    {
+        GameObject root = Host.Prefab("Spell");
+        root.layer = LayerMask.NameToLayer("Ignore Raycast");
+        Add<BoxCollider>(root, ("center", new Vector3(0, 1, 0)), ("size", new Vector3(8, 2, 8)), ("isTrigger", true));
+        root.AddComponent<UnitSpell>();
+        Host.SetDuration(root.AddComponent<CFX_AutoDestructShuriken>().GetComponent<ParticleSystem>(), 1.5f);
+        GameObject spark = Make("SpellSpark", root.transform, Vector3.zero);
+        Host.SetDuration(spark.AddComponent<ParticleSystem>(), 1.5f);
+        Add<CFX_Demo_RandomDirectionTranslate>(spark, ("speed", 2f));
+        return root;
+    }
+
+    /// <summary>
+    /// The resurrection: its parts remove themselves, then the empty root goes.
+    /// </summary>
+    private static GameObject Resurrection()
+    {
+        GameObject root = Host.Prefab("Resurrection");
+        root.AddComponent<CFX_AutodestructWhenNoChildren>();
+        foreach (string name in new[] { "ResurrectionBurst", "ResurrectionSparks" })
+        {
+            Host.SetDuration(Make(name, root.transform, Vector3.zero).AddComponent<CFX_AutoDestructShuriken>().GetComponent<ParticleSystem>(), 1.5f);
+        }
+        Add<CFX_Demo_Translate>(root.transform.GetChild(1).gameObject, ("speed", 1f), ("axis", Vector3.up));
+        return root;
+    }
+
     #endregion-----------------------------------------------------
 
     #region Helpers-------------------------------------------------
@@ -292,19 +402,29 @@ public static class Scenes
     private static Image Image(string name, Transform parent) => Make(name, parent, Vector3.zero).AddComponent<Image>();
 
     /// <summary>
-    /// A pressable button with its Animator, blank press clip and label; extra children go first.
+    /// A button of type T on its rectangle, with an Image and a label; extra children go first.
     /// </summary>
-    private static UIAnimationButton Button(string name, Transform parent, float x, float y, params Component[] children)
+    private static T Button<T>(string name, Transform parent, float x, float y, params Component[] children) where T : Component
     {
         GameObject button = Panel(name, parent, x, y, 240, 80);
         button.AddComponent<Image>();
-        button.AddComponent<Animator>();
         foreach (Component child in children)
         {
             child.transform.parent = button.transform;
         }
         Label(name + " Text", button.transform);
-        return Add<UIAnimationButton>(button, ("pointerAnimationPressed", new AnimationClip { name = "Pressed" }));
+        return button.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A pressable button with its Animator and blank press clip.
+    /// </summary>
+    private static UIAnimationButton Button(string name, Transform parent, float x, float y, params Component[] children)
+    {
+        var button = Button<UIAnimationButton>(name, parent, x, y, children);
+        button.gameObject.AddComponent<Animator>();
+        Host.Set(button, "pointerAnimationPressed", new AnimationClip { name = "Pressed" });
+        return button;
     }
 
     private static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);

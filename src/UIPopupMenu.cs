@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Pause panel that freezes time and input while shown, with resume and a home button that loads
-/// the "Main" scene.
+/// Pause panel that freezes time and input while shown, with resume and a home button that leads
+/// to the menu with time running again.
 /// </summary>
 public class UIPopupMenu : Accessible<UIPopupMenu>
 {
@@ -72,8 +72,9 @@ public class UIPopupMenu : Accessible<UIPopupMenu>
     {
         // The prefab has to sit under a Resources folder with this exact name, or Load returns
         // null and the next line throws.
+        Hide();
         GameObject loaderInstance = Instantiate(Resources.Load("UIPopupTransition")) as GameObject;
-        loaderInstance.GetComponent<UIPopupTransition>().Transit("Main");
+        loaderInstance.GetComponent<UIPopupTransition>().Transit("Menu");
     }
 
     //=====================================================================================

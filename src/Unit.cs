@@ -360,8 +360,8 @@ public class Unit : MonoBehaviour
     {
         this.currentTime += Time.deltaTime;
 
-        // Every interval restores 5 health, capped at max, and 15 mana while below max; with the
-        // defaults that is every 15 seconds.
+        // Every interval restores 5 health and 15 mana, each capped at its max; with the defaults
+        // that is every 15 seconds.
         if (this.currentTime >= currentRessurectionTime - currentAdditionRessurectionTime)
         {
             currentTime = 0;
@@ -383,8 +383,13 @@ public class Unit : MonoBehaviour
 
                 if (this.currentStats.mana < this.currentStats.currentStatsData.Mana)
                 {
-                    // Mana is not capped, so it can exceed the maximum by up to 14.
                     this.currentStats.mana += 15;
+
+                    if (this.currentStats.mana > this.currentStats.currentStatsData.Mana)
+                    {
+                        this.currentStats.mana = this.currentStats.currentStatsData.Mana;
+                    }
+
                     this.OnChangeMana.Invoke(this.currentStats.mana);
                 }
             }

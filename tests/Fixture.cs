@@ -51,6 +51,48 @@ public abstract class Fixture
     }
 
     /// <summary>
+    /// Plays the opening through to the first quest; what it printed.
+    /// </summary>
+    protected string Opening(bool english)
+    {
+        Play(english);
+        WaitFor("[Task] <color=yellow>");
+        Run("wait 2");
+        return Printed();
+    }
+
+    /// <summary>
+    /// The hero kills the keeper, and the keeper's cinematic plays to the second quest.
+    /// </summary>
+    protected void KeeperKilled()
+    {
+        Run("rclick Keeper");
+        WaitFor("[Task] <color=yellow>", 90);
+    }
+
+    /// <summary>
+    /// The hero walks into the cemetery, and its cinematic plays to the third quest.
+    /// </summary>
+    protected void CemeteryEntered()
+    {
+        Run("rclick CemeteryZone");
+        WaitFor("[Task] <color=yellow>", 90);
+    }
+
+    protected static Unit Hero => UnitManager.current.GetOwnUnits();
+
+    protected static Unit UnitOf(string name) => Host.Find(name).GetComponent<Unit>();
+
+    /// <summary>
+    /// A right click on the ground at a world point, as a screen point.
+    /// </summary>
+    protected static void Walk(Vector3 point)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(point);
+        Run(FormattableString.Invariant($"rclick {screen.x} {screen.y}"));
+    }
+
+    /// <summary>
     /// Runs frames until the text prints; the seconds that took.
     /// </summary>
     protected float WaitFor(string text, float limit = 60f)

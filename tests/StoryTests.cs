@@ -3,25 +3,6 @@ using Xunit;
 
 public class StoryTests : Fixture
 {
-    private string Opening(bool english)
-    {
-        Play(english);
-        WaitFor("[Task] <color=yellow>");
-        return Printed();
-    }
-
-    private void KeeperKilled()
-    {
-        Run("rclick Keeper");
-        WaitFor("[Task] <color=yellow>", 90);
-    }
-
-    private void CemeteryEntered()
-    {
-        Run("rclick CemeteryZone");
-        WaitFor("[Task] <color=yellow>", 90);
-    }
-
     [Fact]
     public void OpeningSpeaksItsLinesInOrderThenGivesControlAndTheFirstQuest()
     {
