@@ -364,7 +364,7 @@ public static class Scenes
     /// <summary>
     /// An object under the parent (a root without one), at a world position.
     /// </summary>
-    public static GameObject Make(string name, Transform parent, Vector3 position)
+    private static GameObject Make(string name, Transform parent, Vector3 position)
     {
         var item = new GameObject(name);
         item.transform.parent = parent;
@@ -375,7 +375,7 @@ public static class Scenes
     /// <summary>
     /// Adds the component with its serialized fields set.
     /// </summary>
-    public static T Add<T>(GameObject target, params (string field, object value)[] fields) where T : Component
+    private static T Add<T>(GameObject target, params (string field, object value)[] fields) where T : Component
     {
         var component = target.AddComponent<T>();
         foreach (var (field, value) in fields)
@@ -429,7 +429,7 @@ public static class Scenes
 
     private static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
-    public static Sprite Sprite(string name)
+    private static Sprite Sprite(string name)
     {
         Sprite sprite = UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
         sprite.name = name;

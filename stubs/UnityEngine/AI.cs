@@ -2,7 +2,7 @@
 // its transform in a straight line over flat ground, and an obstacle that blocks nothing.
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public enum NavMeshPathStatus { PathComplete, PathInvalid }
 
     public sealed class NavMeshAgent : Behaviour
     {

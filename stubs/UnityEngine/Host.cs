@@ -92,12 +92,6 @@ namespace UnityEngine
 
         public static void DeclareLayer(string name, int layer) => LayerMask.declared[name] = layer;
 
-        public static void SetScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
         /// <summary>How long a particle system stays alive once it plays.</summary>
         public static void SetDuration(ParticleSystem system, float seconds) => system.duration = seconds;
 
@@ -619,28 +613,24 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)now;
 
         internal static void Reset()
         {
             now = unscaledNow = 0;
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = 0;
+            deltaTime = 0;
         }
 
         internal static void Advance()
         {
-            unscaledDeltaTime = Host.FRAME;
             deltaTime = Host.FRAME * timeScale;
-            unscaledNow += unscaledDeltaTime;
+            unscaledNow += Host.FRAME;
             now += deltaTime;
         }
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Alpha1 = 49,
         L = 108,
@@ -691,7 +681,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {

@@ -12,7 +12,6 @@ namespace UnityEngine
         [NonSerialized] private int currentState;
 
         public void SetBool(string name, bool value) => currentBools[name] = value;
-        public bool GetBool(string name) => currentBools.TryGetValue(name, out bool value) && value;
         public void Play(int stateNameHash) => currentState = stateNameHash;
 
         /// <summary>FNV-1a of the name: the same name always gives the same hash.</summary>
@@ -73,21 +72,12 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
     }
 
     public sealed class Texture2D : Object
     {
-        public int width { get; }
-        public int height { get; }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public Texture2D(int width, int height) { }
     }
 
     public sealed class Terrain : Behaviour { }

@@ -85,8 +85,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -173,12 +171,6 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public bool CompareTag(string tag) => owner.CompareTag(tag);
         public T GetComponent<T>() => Host.Check(this).owner.GetComponent<T>();
         public T GetComponentInChildren<T>() => Host.Check(this).owner.GetComponentInChildren<T>();
@@ -221,18 +213,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
         internal Vector3 currentLocalPosition;
         internal Quaternion currentLocalRotation = Quaternion.identity;
-
-        public Vector3 localPosition
-        {
-            get { return currentLocalPosition; }
-            set { currentLocalPosition = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return currentLocalRotation; }
-            set { currentLocalRotation = value; }
-        }
 
         public Vector3 position
         {
