@@ -41,8 +41,8 @@ public static class Program
         string argument = words.Length > 1 ? words[1].Trim() : string.Empty;
         switch (words.Length > 0 ? words[0] : "#")
         {
-            case "wait":
-                Host.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+            case "wait" when float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                Host.Wait(seconds);
                 break;
             case "key" when Enum.TryParse(argument, out KeyCode key):
                 Host.Key(key);

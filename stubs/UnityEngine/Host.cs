@@ -1,6 +1,7 @@
 // A plain stand-in for the Unity engine, which can't be had here. Host is the host's part, not
 // Unity API: it registers scenes and resources, builds prefabs, runs frames, presses keys and the
-// mouse, and sets the screen size and the project's layer names, for the example and the tests.
+// mouse on a 1920 x 1080 screen, and declares the project's layer names, for the example and the
+// tests.
 // Time, Input, Screen, Application, Resources, Debug and Cursor stand in for Unity's own.
 using System;
 using System.Collections;
