@@ -70,9 +70,9 @@ public class UIPopupMenu : Accessible<UIPopupMenu>
     //=====================================================================================
     private void OnClickHome()
     {
+        Hide();
         // The prefab has to sit under a Resources folder with this exact name, or Load returns
         // null and the next line throws.
-        Hide();
         GameObject loaderInstance = Instantiate(Resources.Load("UIPopupTransition")) as GameObject;
         loaderInstance.GetComponent<UIPopupTransition>().Transit("Menu");
     }
