@@ -49,7 +49,7 @@ public class StoryTests : Fixture
         string printed = Printed();
         Assert.Contains(Localization.DIALOG_CEMETRY_ENG[6], printed);
         Assert.EndsWith("QUEST</color>\n" + Localization.TASKS_ENG[2] + "\n", printed);
-        Assert.Equal(TypeStats.SkeletonObscure, UnitManager.current.GetOwnUnits().type);
+        Assert.Equal(TypeStats.SkeletonObscure, Hero.type);
         Assert.Null(Host.Find("Peasant"));
         Assert.NotNull(Host.Find("Ogre"));
         Assert.NotNull(Host.Find("GateOpen"));

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -60,7 +61,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Host.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
         public static void DontDestroyOnLoad(Object target) => Host.Keep(target);
-        public static T FindObjectOfType<T>() where T : Object => Host.Live<T>().Find(item => true);
+        public static T FindObjectOfType<T>() where T : Object => Host.Live<T>().FirstOrDefault();
 
         public static T Instantiate<T>(T original) where T : Object => Host.Copy(original, null, null, null);
 
@@ -69,8 +70,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             Host.Copy(original, null, null, parent);
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
