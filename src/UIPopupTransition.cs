@@ -14,7 +14,6 @@ public class UIPopupTransition : MonoBehaviour
     [SerializeField] private Text            pointerTextLoading;
     private CanvasGroup                      currentCanvasGroup;
     private bool                             isTextTransit;
-    private Coroutine                        currentTextTransit;
     //==================================================================
     private void Awake()
     {
@@ -36,7 +35,7 @@ public class UIPopupTransition : MonoBehaviour
         SceneManager.sceneLoaded += OnLoadedComplete;
         isTextTransit = true;
         StartCoroutine(ShowTransit());
-        currentTextTransit = StartCoroutine(TextTransit());
+        StartCoroutine(TextTransit());
     }
     //==================================================================
     private void OnLoadedComplete(Scene scene, LoadSceneMode sceneMode)
@@ -81,8 +80,6 @@ public class UIPopupTransition : MonoBehaviour
     private IEnumerator RemoveTransit()
     {
         isTextTransit = false;
-        // The dots run to their end even when the scene loads sooner.
-        yield return currentTextTransit;
         while (currentCanvasGroup.alpha > 0f)
         {
             // Drops 0.2 per frame, so it clears in about 5 frames.

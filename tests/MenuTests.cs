@@ -32,14 +32,12 @@ public class MenuTests : Fixture
     [Fact]
     public void PlayShowsTheLoadingOverlayAcrossTheLoadThenRemovesIt()
     {
-        Printed();
-        Run("click Play", "wait 3");
+        Run("click Play");
+        WaitFor("== scene Main loaded ==", 1);
 
-        string printed = Printed();
-        int loaded = printed.IndexOf("== scene Main loaded ==");
-        Assert.True(loaded > printed.IndexOf("[LoadingText] Loading\n"));
-        Assert.True(printed.IndexOf("[LoadingText] Loading.\n") > loaded);
-        Assert.True(printed.IndexOf("[LoadingText] Loading...\n", printed.IndexOf("Loading..\n")) > printed.IndexOf("Loading.\n"));
+        Assert.Contains("[LoadingText] Loading\n", output.ToString().Split("== scene Main loaded ==")[0]);
+        Assert.NotNull(Host.Find("UIPopupTransition(Clone)"));
+        Run("wait 1");
         Assert.Null(Host.Find("UIPopupTransition(Clone)"));
     }
 
