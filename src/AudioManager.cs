@@ -117,7 +117,7 @@ public class AudioManager : Accessible<AudioManager> {
 
     /// <summary>
     /// Fade-out lowers volume by 0.025 each frame. From 0.35 that takes about 10 frames to reach
-    /// 0.1. The new clip then starts at 0.10.
+    /// 0.1. The new clip then starts at 0.10 and rises by 0.025 each frame back to 0.35.
     /// </summary>
     private IEnumerator Fade(AudioContainer container, AudioClip clip)
     {
@@ -131,10 +131,10 @@ public class AudioManager : Accessible<AudioManager> {
         currentTrackContainer.SetComplete();
         currentTrackContainer.Play(clip);
 
-        while (container.source.volume < 0.65f)
+        while (container.source.volume < 0.35f)
         {
             yield return new WaitForEndOfFrame();
-            container.source.volume += 0.25f;
+            container.source.volume += 0.025f;
         }
 
         container.source.volume = 0.35f;

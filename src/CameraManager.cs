@@ -156,13 +156,14 @@ public class CameraManager : Accessible<CameraManager>
     }
 
     /// <summary>
-    /// After a 0.15 s pause, follow and input flags are restored only once the loop exits.
+    /// After a 0.15 s pause, moves and turns back until both position and rotation match; follow
+    /// and input flags are restored only once the loop exits.
     /// </summary>
     private System.Collections.IEnumerator TransformationTo(Vector3 position, Quaternion rotation)
     {
         yield return new WaitForSeconds(0.15f);
 
-        while (transform.position != position && transform.rotation != rotation)
+        while (transform.position != position || transform.rotation != rotation)
         {
             yield return new WaitForEndOfFrame();
 

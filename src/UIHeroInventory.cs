@@ -67,9 +67,9 @@ public class UIHeroInventory : Accessible<UIHeroInventory>
     public void AddItem()
     {
         
-      // Adds only when there are more containers than MAX_CAPACITY, and then puts an item into
-      // every empty container in the loop.
-      if(MAX_CAPACITY < pointerItemContainer.Count)
+      // Adds only when there are no more containers than MAX_CAPACITY, and then puts one item
+      // into the first empty container.
+      if(pointerItemContainer.Count <= MAX_CAPACITY)
       {
         for(int i = 0; i < pointerItemContainer.Count; i++)
         {
@@ -77,6 +77,7 @@ public class UIHeroInventory : Accessible<UIHeroInventory>
             if(pointerItemContainer[i].childCount <= 0)
             {
                         Instantiate(prefabItem, pointerItemContainer[i].transform);
+                        break;
             }  
         }
       }

@@ -234,6 +234,9 @@ public class PlayTests : Fixture
         Assert.Null(Host.Find("HealthPotion"));
         Assert.NotNull(Host.Find("ManaPotion"));
         Assert.Null(Host.Find("HintPanel"));
+
+        UIHeroInventory.current.AddItem();
+        Assert.Equal(new[] { 1, 1, 0, 0, 0, 0 }, Enumerable.Range(1, 6).Select(slot => Host.Find("Slot" + slot).transform.childCount));
     }
 
     [Fact]
@@ -263,7 +266,13 @@ public class PlayTests : Fixture
         Run("wait 0.1");
         Assert.Equal("Part1", track.clip.name);
         Assert.True(track.volume < 0.35f);
-        Run("wait 0.5");
+        var volumes = new List<float>();
+        for (int frame = 0; frame < 30; frame++)
+        {
+            Host.Frame();
+            volumes.Add(track.volume);
+        }
+        Assert.True(volumes.Max() <= 0.35f && volumes.Zip(volumes.Skip(1), (a, b) => b - a).Max() < 0.03f);
         Assert.Equal(("Part3", 0.35f, true), (track.clip.name, track.volume, track.isPlaying));
 
         Run("rclick Keeper", "wait 20");

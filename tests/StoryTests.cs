@@ -19,6 +19,11 @@ public class StoryTests : Fixture
         Assert.Null(Host.Find("Campfire"));
         Run("wait 3");
         Assert.True(Vector3.Distance(Camera.main.transform.position, new Vector3(3, 14.5f, 0)) < 0.1f);
+
+        CameraManager.current.SwitchToCamera(new CameraData(new Vector3(3, 16.5f, 0), Quaternion.identity));
+        CameraManager.current.SwitchToCameraDefault();
+        Run("wait 2");
+        Assert.True(Camera.main.transform.rotation == Quaternion.LookRotation(new Vector3(-3, -14.5f, 0)));
     }
 
     [Fact]
