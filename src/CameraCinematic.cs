@@ -25,7 +25,7 @@ public class CameraCinematic : MonoBehaviour
         Matrix4x4 temporaryMatrix = Gizmos.matrix;
         Gizmos.matrix = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one);
         // Uses Camera.main's field of view and aspect, so a main camera must exist in the scene.
-        Gizmos.DrawFrustum(transform.position, Camera.main.fieldOfView, 100, 0.01f, Camera.main.aspect);
+        Gizmos.DrawFrustum(Vector3.zero, Camera.main.fieldOfView, 100, 0.01f, Camera.main.aspect);
         Gizmos.matrix = temporaryMatrix;
     }
 }

@@ -38,6 +38,7 @@ public class DialogManager : Accessible<DialogManager>
     private Queue<DialogData> currentQueueText = new Queue<DialogData>();
     private DialogData currentDialogData;
     private Coroutine currentDialogCoroutine;
+    private Coroutine currentModeCoroutine;
     private float currentDelay = 5.0F;
     /// <summary>
     /// True while no queue coroutine is running; ShowText starts a new one only when this is true.
@@ -206,13 +207,18 @@ public class DialogManager : Accessible<DialogManager>
 
     private void OnChangeCameraMode(CameraMode mode)
     {
+        // A fade still running for the previous mode is stopped, so the two never fight over the
+        // alphas.
+        if (currentModeCoroutine != null)
+            StopCoroutine(currentModeCoroutine);
+
         if (mode == CameraMode.Cinematic)
         {
-            StartCoroutine(SetShowInterfaceDialog());
+            currentModeCoroutine = StartCoroutine(SetShowInterfaceDialog());
         }
         else
         {
-            StartCoroutine(SetHideInterfaceDialog());
+            currentModeCoroutine = StartCoroutine(SetHideInterfaceDialog());
         }
     }
 

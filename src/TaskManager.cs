@@ -51,8 +51,9 @@ public class TaskManager : Accessible<TaskManager>
 
         Accessible<AudioManager>.current.PlaySound(pointerTaskShow);
 
-        // A running ShowTask is not stopped, so an older coroutine can clear the text of a newer
+        // A running ShowTask is stopped, so an older coroutine cannot clear the text of a newer
         // notice early.
+        StopAllCoroutines();
         StartCoroutine(ShowTask());
     }
 

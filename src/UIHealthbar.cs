@@ -26,13 +26,23 @@ public class UIHealthbar : MonoBehaviour
     {
         pointerBar.maxValue  = pointerUnit.stats.hitPoints;
         pointerBar.value     = pointerBar.maxValue;
-        // Color thresholds taken from max HP; at 90 HP: red below 30, yellow from over 30 to 45,
+        // Color thresholds taken from max HP; at 90 HP: red up to 30, yellow from over 30 to 45,
         // green above 45.
         currentMinColor      = pointerBar.maxValue / 3;
         currentMiddleColor   = pointerBar.maxValue / 2;
         currentMaxColor      = pointerBar.maxValue;
         // Called once on start so the color is set before any hit point change arrives.
         OnChangeHitPoints(pointerBar.value);
+    }
+    //==================================================================
+    private void OnDestroy()
+    {
+        // CameraManager outlives a fallen unit, so its event lets go of this bar; when the scene
+        // unloads the manager may be gone first.
+        if (Accessible<CameraManager>.current != null)
+        {
+            Accessible<CameraManager>.current.OnCameraChangeMode -= OnCameraChangeMode;
+        }
     }
     //==================================================================
     private void Update()
@@ -57,7 +67,7 @@ public class UIHealthbar : MonoBehaviour
         {
             pointerImageBar.color = Color.yellow;
         }
-        else if(hitpoints < currentMinColor)
+        else if(hitpoints <= currentMinColor)
         {
             pointerImageBar.color = Color.red;
         }

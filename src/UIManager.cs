@@ -28,6 +28,10 @@ public class UIManager : MonoBehaviour
 
     private void OnChangeCameraMode(CameraMode mode)
     {
+        // A fade still running for the previous mode is stopped, so the two never fight over the
+        // alphas.
+        StopAllCoroutines();
+
         if (mode == CameraMode.Cinematic)
         {
             StartCoroutine(SetShowInterfaceDialog());

@@ -68,13 +68,13 @@ public class UIPopupTransition : MonoBehaviour
     private IEnumerator ShowTransit()
     {
         // Adds 0.05 per frame, about 20 frames to full opacity; it stops early once the fade-out
-        // clears the flag.
+        // clears the flag, and then leaves the alpha to the fade-out.
         while (currentCanvasGroup.alpha <= 1f && isTextTransit)
         {
             currentCanvasGroup.alpha += 0.05f;
             yield return new WaitForEndOfFrame();
         }
-        currentCanvasGroup.alpha = 1f;
+        if (isTextTransit) currentCanvasGroup.alpha = 1f;
     }
     //==================================================================
     private IEnumerator RemoveTransit()

@@ -60,8 +60,8 @@ public class UIViewerHero : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets bar maxima from the base stat data and refills both bars, then reapplies the real
-    /// current health so the colour matches.
+    /// Resets bar maxima from the base stat data, refills the health bar and sets the mana bar to
+    /// the real mana, then reapplies the real current health so the colour matches.
     /// </summary>
     private void UpdateBarLimits()
     {
@@ -71,7 +71,7 @@ public class UIViewerHero : MonoBehaviour
             pointerHitpoints.value = pointerHitpoints.maxValue;
             pointerLabelHitpoints.text = Mathf.RoundToInt(pointerHitpoints.maxValue).ToString();
 
-            // Colour thresholds: for 860 max health, red below about 286.7, yellow up to 430,
+            // Colour thresholds: for 860 max health, red up to about 286.7, yellow up to 430,
             // green above.
             currentMinColor = pointerHitpoints.maxValue/3.0f;
             currentMiddleColor = pointerHitpoints.maxValue / 2.0f;
@@ -81,7 +81,7 @@ public class UIViewerHero : MonoBehaviour
         if (pointerMana != null)
         {
             pointerMana.maxValue = currentHero.stats.currentStatsData.Mana;
-            pointerMana.value = pointerMana.maxValue;
+            pointerMana.value = currentHero.stats.mana;
             pointerLabelMana.text = Mathf.RoundToInt(currentHero.stats.mana).ToString();
         }
 
@@ -114,7 +114,7 @@ public class UIViewerHero : MonoBehaviour
         {
             pointerImageHitpointBar.color = Color.yellow;
         }
-        else if (hitpoints < currentMinColor)
+        else if (hitpoints <= currentMinColor)
         {
             pointerImageHitpointBar.color = Color.red;
         }

@@ -155,6 +155,7 @@ public class Unit : MonoBehaviour
                     // strike.
                     currentAgent.ResetPath();
                     currentAttackTarget = true;
+                    currentDelayAttack = 0;
                 }
 
                 MakeDamage();
@@ -405,6 +406,9 @@ public class Unit : MonoBehaviour
         StopAllCoroutines();
 
         OnUnitDead.Invoke(this);
+
+        // The manager outlives this unit, so its event lets go of it.
+        UnitManager.current.OnUnitUnregister -= OnUnitUnregister;
 
         Destroy(gameObject);
     }

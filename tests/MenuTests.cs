@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -32,11 +33,13 @@ public class MenuTests : Fixture
     [Fact]
     public void PlayShowsTheLoadingOverlayAcrossTheLoadThenRemovesIt()
     {
+        bool survived = false;
+        SceneManager.sceneLoaded += (scene, mode) => survived = Host.Find("UIPopupTransition(Clone)") != null;
         Run("click Play");
         WaitFor("== scene Main loaded ==", 1);
 
         Assert.Contains("[LoadingText] Loading\n", output.ToString().Split("== scene Main loaded ==")[0]);
-        Assert.NotNull(Host.Find("UIPopupTransition(Clone)"));
+        Assert.True(survived);
         Run("wait 1");
         Assert.Null(Host.Find("UIPopupTransition(Clone)"));
     }
