@@ -41,13 +41,13 @@ public class CinematicBegining : MonoBehaviour
 
         yield return new WaitForSeconds(0.9f);
         // Dialogue needs at least 4 lines and the task list at least 1.
-        string[] dialog = Singleton<GameManager>.current.language == Language.Russian ? Localization.DIALOG_BEGIN_RUS : Localization.DIALOG_BEGIN_ENG;
-        string[] task = Singleton<GameManager>.current.language == Language.Russian ? Localization.TASKS_RUS : Localization.TASKS_ENG;
+        string[] dialog = Singleton<GameManager>.current.language == Language.Rus ? Localization.DIALOG_BEGIN_RUS : Localization.DIALOG_BEGIN_ENG;
+        string[] task = Singleton<GameManager>.current.language == Language.Rus ? Localization.TASKS_RUS : Localization.TASKS_ENG;
         // Lines are queued in order; WaitForEnd below waits for all four.
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[0]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Peasant, Singleton<GameManager>.current.language == Language.Russian ? "Изгнанник" : "Peasant", dialog[1]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[2]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[3]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[0]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Peasant, Singleton<GameManager>.current.language == Language.Rus ? "Изгнанник" : "Peasant", dialog[1]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[2]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[3]);
 
         yield return Accessible<DialogManager>.current.WaitForEnd();
         Accessible<CameraManager>.current.SetCameraMode(CameraMode.Gameplay);

@@ -65,12 +65,12 @@ public class CinematicCemetry : MonoBehaviour, ICinematic
         yield return new WaitForSeconds(1.5f);
 
         // Dialogue needs at least 7 lines; the task list at least 3, as index 2 is used.
-        string[] dialog = Singleton<GameManager>.current.language == Language.Russian ? Localization.DIALOG_CEMETRY_RUS : Localization.DIALOG_CEMETRY_ENG;
-        string[] task = Singleton<GameManager>.current.language == Language.Russian ? Localization.TASKS_RUS : Localization.TASKS_ENG;
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[0]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Peasant, Singleton<GameManager>.current.language == Language.Russian ? "Изгнанник" : "Peasant", dialog[1]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[2]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Peasant, Singleton<GameManager>.current.language == Language.Russian ? "Изгнанник" : "Peasant", dialog[3]);
+        string[] dialog = Singleton<GameManager>.current.language == Language.Rus ? Localization.DIALOG_CEMETRY_RUS : Localization.DIALOG_CEMETRY_ENG;
+        string[] task = Singleton<GameManager>.current.language == Language.Rus ? Localization.TASKS_RUS : Localization.TASKS_ENG;
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[0]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Peasant, Singleton<GameManager>.current.language == Language.Rus ? "Изгнанник" : "Peasant", dialog[1]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[2]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Peasant, Singleton<GameManager>.current.language == Language.Rus ? "Изгнанник" : "Peasant", dialog[3]);
         yield return Accessible<DialogManager>.current.WaitForEnd();
 
         // Runs only after the first four lines are dismissed.
@@ -84,9 +84,9 @@ public class CinematicCemetry : MonoBehaviour, ICinematic
         pointerHeroSkeleton.gameObject.SetActive(true);
 
         // Skeleton portrait, but labelled with the hero's name.
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Skeleton, Singleton<GameManager>.current.language == Language.Russian ? "Изгнанник" : "Peasant", dialog[4]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[5]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[6]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Skeleton, Singleton<GameManager>.current.language == Language.Rus ? "Изгнанник" : "Peasant", dialog[4]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[5]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[6]);
 
         yield return Accessible<DialogManager>.current.WaitForEnd();
         yield return new WaitForSeconds(1);

@@ -52,16 +52,16 @@ public class CinematicKeeperKeyDead : MonoBehaviour, ICinematic
         yield return new WaitForSeconds(1.5f);
 
         // Dialogue needs at least 2 lines; the task list at least 2, as index 1 is used.
-        string[] dialog = Singleton<GameManager>.current.language == Language.Russian ? Localization.DIALOG_KEEPER_RUS : Localization.DIALOG_KEEPER_ENG;
-        string[] task = Singleton<GameManager>.current.language == Language.Russian ? Localization.TASKS_RUS : Localization.TASKS_ENG;
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[0]);
+        string[] dialog = Singleton<GameManager>.current.language == Language.Rus ? Localization.DIALOG_KEEPER_RUS : Localization.DIALOG_KEEPER_ENG;
+        string[] task = Singleton<GameManager>.current.language == Language.Rus ? Localization.TASKS_RUS : Localization.TASKS_ENG;
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[0]);
 
         // A fixed 7 s wait, not WaitForEnd, so the obelisk activates whether or not the first line
         // was dismissed.
         yield return new WaitForSeconds(7);
         pointerObelus.SetActivation(true);
 
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Russian ? "Тень" : "Obscure", dialog[1]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[1]);
 
         yield return Accessible<DialogManager>.current.WaitForEnd();
         Accessible<CameraManager>.current.SetCameraMode(CameraMode.Gameplay);

@@ -72,10 +72,10 @@ public class CinematicVillage : MonoBehaviour, ICinematic
         yield return new WaitForSeconds(1.0f);
 
         // Both language arrays need at least two entries, because indices 0 and 1 are read below.
-        string[] dialog = Singleton<GameManager>.current.language == GameLanguage.Russian ? Localization.DIALOG_VILLAGE_RUS : Localization.DIALOG_VILLAGE_ENG;
+        string[] dialog = Singleton<GameManager>.current.language == Language.Rus ? Localization.DIALOG_VILLAGE_RUS : Localization.DIALOG_VILLAGE_ENG;
 
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == GameLanguage.Russian ? "Тень" : "Obscure", dialog[0]);
-        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == GameLanguage.Russian ? "Тень" : "Obscure", dialog[1]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[0]);
+        Accessible<DialogManager>.current.ShowText(DialogPersons.Obscure, Singleton<GameManager>.current.language == Language.Rus ? "Тень" : "Obscure", dialog[1]);
 
         // The fade starts only after both queued lines have finished.
         yield return Accessible<DialogManager>.current.WaitForEnd();

@@ -1,5 +1,3 @@
-global using GameLanguage = Language;
-
 /// <summary>
 /// Supported interface languages.
 /// </summary>
@@ -7,5 +5,4 @@ public enum Language
 {
     Rus,
     Eng,
-    Russian = Rus,
 }
