@@ -86,7 +86,7 @@ public class CinematicVillage : MonoBehaviour, ICinematic
         yield return new WaitForSeconds(3.5f + 2.0f);
 
         GameObject popup = Instantiate(Resources.Load("UIPopupTransition")) as GameObject;
-        popup.GetComponent<UIPopupTransition>().Transit("Menu");
+        popup.GetComponent<UIPopupTransition>().Transit(GameManager.SCENE_MENU);
     }
 
 }

@@ -50,7 +50,7 @@ public class UIMenu : MonoBehaviour
     private void OnClickPlay()
     {
         GameObject loaderInstance = Instantiate(Resources.Load("UIPopupTransition")) as GameObject;
-        loaderInstance.GetComponent<UIPopupTransition>().Transit("Main");
+        loaderInstance.GetComponent<UIPopupTransition>().Transit(GameManager.SCENE_MAIN);
     }
     //===================================================================
     private void OnClickQuit()

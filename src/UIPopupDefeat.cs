@@ -71,7 +71,7 @@ public class UIPopupDefeat : Accessible<UIPopupMenu>
     private void OnClickQuit()
     {
         GameObject loaderInstance = Instantiate(Resources.Load("UIPopupTransition")) as GameObject;
-        loaderInstance.GetComponent<UIPopupTransition>().Transit("Menu");
+        loaderInstance.GetComponent<UIPopupTransition>().Transit(GameManager.SCENE_MENU);
     }
     //=======================================================================
     private void OnUnitUnregister(Unit unit)

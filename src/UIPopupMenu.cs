@@ -74,7 +74,7 @@ public class UIPopupMenu : Accessible<UIPopupMenu>
         // The prefab has to sit under a Resources folder with this exact name, or Load returns
         // null and the next line throws.
         GameObject loaderInstance = Instantiate(Resources.Load("UIPopupTransition")) as GameObject;
-        loaderInstance.GetComponent<UIPopupTransition>().Transit("Menu");
+        loaderInstance.GetComponent<UIPopupTransition>().Transit(GameManager.SCENE_MENU);
     }
 
     //=====================================================================================
