@@ -33,8 +33,8 @@ public class AudioManager : Accessible<AudioManager> {
             AudioSource sourceAddition = pointerSoundsManager.AddComponent<AudioSource>();
             sourceAddition.volume = 0.30f;
 
-            AudioContainer contaninerAddition = new AudioContainer(sourceAddition);
-            currentSoundsContainer.Add(contaninerAddition);
+            AudioContainer containerAddition = new AudioContainer(sourceAddition);
+            currentSoundsContainer.Add(containerAddition);
         }
 
         AudioSource sourceTrackAddition = pointerTrackManager.AddComponent<AudioSource>();
@@ -69,14 +69,14 @@ public class AudioManager : Accessible<AudioManager> {
         AudioSource sourceAddition = pointerSoundsManager.AddComponent<AudioSource>();
         sourceAddition.volume = 0.30f;
 
-        AudioContainer contaninerAddition = new AudioContainer(sourceAddition);
-        currentSoundsContainer.Add(contaninerAddition);
+        AudioContainer containerAddition = new AudioContainer(sourceAddition);
+        currentSoundsContainer.Add(containerAddition);
 
-        contaninerAddition.Play(clip);
+        containerAddition.Play(clip);
 
         currentSoundsPool += 1;
 
-        StartCoroutine(Wait(contaninerAddition, clip));
+        StartCoroutine(Wait(containerAddition, clip));
     }
 
     public void PlayTrack(AudioClip clip, bool isFade)

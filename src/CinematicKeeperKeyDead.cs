@@ -70,7 +70,7 @@ public class CinematicKeeperKeyDead : MonoBehaviour, ICinematic
         pointerObscure.gameObject.SetActive(false);
         // Enemies and the next cinematic are enabled only after the camera returns to gameplay.
         SetEnableCemetryUnit();
-        SetEnableNextCinemaic();
+        SetEnableNextCinematic();
         Accessible<TaskManager>.current.ShowRegisterTask(task[1]);
 
         // Must stay last: deactivating this object stops its coroutines.
@@ -85,7 +85,7 @@ public class CinematicKeeperKeyDead : MonoBehaviour, ICinematic
         }
     }
 
-    void SetEnableNextCinemaic()
+    void SetEnableNextCinematic()
     {
         pointerSwitchCinematicNext.SetActive(true);
     }

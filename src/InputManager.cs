@@ -9,10 +9,10 @@ public class InputManager : Accessible<InputManager>
 {
     #region Public Properties---------------------------------------
 
-    public bool isInteratable
+    public bool isInteractable
     {
-        get { return currentInteratable; }
-        set { currentInteratable = value; }
+        get { return currentInteractable; }
+        set { currentInteractable = value; }
     }
 
     #endregion-----------------------------------------------------
@@ -32,7 +32,7 @@ public class InputManager : Accessible<InputManager>
     private Unit unitHero;
     private Vector3 currentDebugPointTo;
 
-    private bool currentInteratable = true;
+    private bool currentInteractable = true;
 
     #region MonoBehaviour-------------------------------------------
 
@@ -78,7 +78,7 @@ public class InputManager : Accessible<InputManager>
         {
             return;
         }
-        if (!currentInteratable)
+        if (!currentInteractable)
         {
             return;
         }
@@ -154,7 +154,7 @@ public class InputManager : Accessible<InputManager>
     private void OnCameraChangeMode(CameraMode mode)
     {
         // Mouse orders are allowed only in Gameplay camera mode.
-        currentInteratable = mode == CameraMode.Gameplay ? true : false;
+        currentInteractable = mode == CameraMode.Gameplay ? true : false;
     }
 
     #endregion

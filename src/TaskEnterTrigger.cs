@@ -28,13 +28,13 @@ public class TaskEnterTrigger : MonoBehaviour
         }
 
         // pointerCinematic must carry an ICinematic component; otherwise nothing plays.
-        var cinemati = Utilits.GetInterface<ICinematic>(pointerCinematic);
+        var cinematic = Utilits.GetInterface<ICinematic>(pointerCinematic);
 
-        if (cinemati != null)
+        if (cinematic != null)
         {
             // Unsubscribes before playing, so the cinematic runs only once.
             pointerTriggerZone.OnTriggerZoneComplete -= OnTriggerZoneComplete;
-            cinemati.ShowCinematic();
+            cinematic.ShowCinematic();
         }
     }
 }

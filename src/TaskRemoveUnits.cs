@@ -48,13 +48,13 @@ public class TaskRemoveUnits : MonoBehaviour
 
         if (counter <= 0)
         {
-            var cinemati = Utilits.GetInterface<ICinematic>(pointerCinematic);
+            var cinematic = Utilits.GetInterface<ICinematic>(pointerCinematic);
             // Without an ICinematic the handler stays subscribed and checks again on every later
             // unregistration.
-            if (cinemati != null)
+            if (cinematic != null)
             {
                 UnitManager.current.OnUnitUnregister -= OnUnitUnregister;
-                cinemati.ShowCinematic();
+                cinematic.ShowCinematic();
             }
         }
     }

@@ -8,9 +8,9 @@ public class UICursor : MonoBehaviour
     [Header("Reference Cursor State")]
     [SerializeField] private Texture2D                    pointerCursorIdle;
     [SerializeField] private Texture2D                    pointerCursorAttack;
-    private CursorIndicator                               currentCursorIdicator;
-    // Public property Idicator
-    public CursorIndicator idicator { get { return currentCursorIdicator; } }
+    private CursorIndicator                               currentCursorIndicator;
+    // Public property Indicator
+    public CursorIndicator indicator { get { return currentCursorIndicator; } }
     //=======================================================================
     private void Awake()
     {
@@ -29,9 +29,9 @@ public class UICursor : MonoBehaviour
     //========================================================================
     public void SetIndicator(CursorIndicator indicator)
     {
-        currentCursorIdicator = indicator;
+        currentCursorIndicator = indicator;
         // Any value other than Attack shows the idle texture.
-        if(currentCursorIdicator == CursorIndicator.Attack)
+        if(currentCursorIndicator == CursorIndicator.Attack)
         {
             Cursor.SetCursor(pointerCursorAttack, Vector2.zero, CursorMode.Auto);
         }

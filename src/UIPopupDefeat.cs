@@ -49,7 +49,7 @@ public class UIPopupDefeat : Accessible<UIPopupMenu>
     {
         CheckLanguage();
         // Blocks game input while the popup is open; unlike the pause menu, time keeps running.
-        InputManager.current.isInteratable  = false;
+        InputManager.current.isInteractable  = false;
         pointerSwitcher.gameObject.SetActive(true);
       
     }
@@ -57,7 +57,7 @@ public class UIPopupDefeat : Accessible<UIPopupMenu>
     public void Hide()
     {
         pointerSwitcher.gameObject.SetActive(false);
-        InputManager.current.isInteratable = true;
+        InputManager.current.isInteractable = true;
     }
     //=======================================================================
     private void OnClickResurection()

@@ -55,7 +55,7 @@ public class UIPopupMenu : Accessible<UIPopupMenu>
         // Zero time scale stops scaled-time coroutines and physics; UIAnimationButton waits in
         // real time, so its clicks still fire while paused.
         Time.timeScale = 0;
-        InputManager.current.isInteratable = false;
+        InputManager.current.isInteractable = false;
         pointerSwitcher.gameObject.SetActive(true);
     }
     //=======================================================================
@@ -64,7 +64,7 @@ public class UIPopupMenu : Accessible<UIPopupMenu>
         // Hide always restores the scale to 1, so any other slowdown set before pausing is lost.
         Time.timeScale = 1; 
         pointerSwitcher.gameObject.SetActive(false);
-        InputManager.current.isInteratable = true;
+        InputManager.current.isInteractable = true;
         currentShow = false;
     }
     //=====================================================================================

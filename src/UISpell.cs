@@ -18,7 +18,7 @@ public class UISpell : MonoBehaviour
     {
         if(pointerButtonSpell != null)
         {
-            pointerButtonSpell.onClick.AddListener(OnClickActiateSpell);
+            pointerButtonSpell.onClick.AddListener(OnClickActivateSpell);
 
         }   
         // The last registered hero replaces the one before it; the button tracks only that hero.
@@ -31,7 +31,7 @@ public class UISpell : MonoBehaviour
         // interactable lock.
         if(Input.GetKeyDown(KeyCode.Q))
         {
-            OnClickActiateSpell();
+            OnClickActivateSpell();
         }
     }
     //=======================================================================
@@ -52,7 +52,7 @@ public class UISpell : MonoBehaviour
         }
     }
     //=======================================================================
-    private void OnClickActiateSpell()
+    private void OnClickActivateSpell()
     {
        if(currentHero != null && currentHero.type == TypeStats.SkeletonObscure)
        {

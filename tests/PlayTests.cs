@@ -29,7 +29,7 @@ public class PlayTests : Fixture
         Assert.True(hero.transform.position == new Vector3(0, 0, 4));
 
         Run("hover Keeper");
-        Assert.Equal(CursorIndicator.Attack, Host.Find("InputManager").GetComponent<UICursor>().idicator);
+        Assert.Equal(CursorIndicator.Attack, Host.Find("InputManager").GetComponent<UICursor>().indicator);
         List<(int frame, float hitpoints)> struck = Watch(keeper), hurt = Watch(hero);
         Run("rclick Keeper", "wait 5");
 
