@@ -35,7 +35,7 @@ public class ParticleEffect : MonoBehaviour
 
         // isRemoving makes Destroy be scheduled only once, since FixedUpdate keeps running until
         // the object is gone.
-        if (!IsAllParticleSystemAlive() && !isRemoving)
+        if (!IsAnyParticleSystemAlive() && !isRemoving)
         {
             isRemoving = true;
             Destroy(gameObject, delayRemove);
@@ -47,10 +47,9 @@ public class ParticleEffect : MonoBehaviour
     #region Private methods-----------------------------------------
 
     /// <summary>
-    /// Returns true if at least one system is alive, despite the name; with no systems it returns
-    /// false.
+    /// Returns true if at least one system is alive; with no systems it returns false.
     /// </summary>
-    private bool IsAllParticleSystemAlive()
+    private bool IsAnyParticleSystemAlive()
     {
         for (int i = 0; i < currentParticle.Length; i++)
         {
