@@ -59,9 +59,7 @@ public class UISpell : MonoBehaviour
            // Needs at least the full price: with 50 mana and a price of 50, the cast leaves 0.
            if(currentHero.stats.mana >= priceSpell)
            {
-                int          mana        = currentHero.stats.mana;
-                int          finalMana   = mana - priceSpell;
-                currentHero.SetMana(finalMana);
+                currentHero.SetMana(currentHero.stats.mana - priceSpell);
                 // Effect spawned 0.25 units above the hero's position.
                 Instantiate(effectSpell, new Vector3(currentHero.transform.position.x, currentHero.transform.position.y + 0.25f, currentHero.transform.position.z), Quaternion.identity);
            }

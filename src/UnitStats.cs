@@ -64,10 +64,8 @@ public class UnitStats
 
     public UnitStats(TypeStats type)
     {
-        int enumIndex = (int)type;
-
         // A type value outside the table's eight entries throws.
-        this.currentStatsData = defaultStats[enumIndex];
+        this.currentStatsData = defaultStats[(int)type];
 
         this.speed = currentStatsData.Speed;
         this.damage = currentStatsData.Damage;
